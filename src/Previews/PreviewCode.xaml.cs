@@ -5,7 +5,7 @@ using ICSharpCode.AvalonEdit.Document;
 using ICSharpCode.AvalonEdit.Highlighting;
 using LUE.Binder;
 using LUE.Services;
-using NextStep;
+using Claunia.PropertyList;
 using System;
 using System.IO;
 using System.Security.Cryptography;

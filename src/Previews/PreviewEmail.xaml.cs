@@ -81,7 +81,7 @@ namespace AnalyzeUI.Preview.Previews
                     .Where(o => o.MailAddress != null));
 
             From = message.Headers.From?.MailAddress?.ToString();
-            Time = message.Headers.DateSent;
+            Time = message.Headers.DateSent.LocalDateTime;
 
             if (message.Headers.Cc.Count > 0)
                 Cc = string.Join(", ", message.Headers.Cc
