@@ -70,7 +70,7 @@ namespace AnalyzeUI.Preview.Views
 
                 try
                 {
-                    if (path.GetFolders().Any())
+                    if (path.GetFolders().Any() || path.GetFiles().Any())
                         Items.Add(new FileNode());
                 }
                 catch { }
