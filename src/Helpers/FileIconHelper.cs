@@ -1,8 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
-using System.Windows;
-using System.Windows.Interop;
+using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 namespace AnalyzeUI.Preview.Helpers
@@ -22,15 +21,18 @@ namespace AnalyzeUI.Preview.Helpers
     {
         public static BitmapImage GetIcon(string path, IconOptions options, int size)
         {
-            IntPtr bitmap = IntPtr.Zero;
+            if (SHCreateItemFromParsingName(path, IntPtr.Zero, typeof(IShellItemImageFactory).GUID, out var factory) != 0
+                || factory.GetImage(new NativeSize { Width = size, Height = size }, options, out IntPtr bitmap) != 0)
+                return null;
+
             try
             {
-                SHCreateItemFromParsingName(path, IntPtr.Zero, typeof(IShellItemImageFactory).GUID, out var factory);
-                factory.GetImage(new NativeSize { Width = size, Height = size }, options, out bitmap);
-                var source = Imaging.CreateBitmapSourceFromHBitmap(bitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                // 外壳给的是 32 位、自下而上存放的位图：按 BGRA 读出后上下翻转，保留透明
+                GetObject(bitmap, Marshal.SizeOf<NativeBitmap>(), out NativeBitmap info);
+                var bits = BitmapSource.Create(info.Width, info.Height, 96, 96, PixelFormats.Bgra32, null, info.Bits, info.WidthBytes * info.Height, info.WidthBytes);
 
                 var encoder = new PngBitmapEncoder();
-                encoder.Frames.Add(BitmapFrame.Create(source));
+                encoder.Frames.Add(BitmapFrame.Create(new TransformedBitmap(bits, new ScaleTransform(1, -1))));
                 using var stream = new MemoryStream();
                 encoder.Save(stream);
                 stream.Position = 0;
@@ -43,22 +45,32 @@ namespace AnalyzeUI.Preview.Helpers
                 image.Freeze();
                 return image;
             }
-            catch (COMException)
-            {
-                return null;
-            }
             finally
             {
-                if (bitmap != IntPtr.Zero)
-                    DeleteObject(bitmap);
+                DeleteObject(bitmap);
             }
         }
 
-        [DllImport("shell32.dll", CharSet = CharSet.Unicode, PreserveSig = false)]
-        private static extern void SHCreateItemFromParsingName(string path, IntPtr bindContext, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out IShellItemImageFactory factory);
+        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
+        private static extern int SHCreateItemFromParsingName(string path, IntPtr bindContext, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out IShellItemImageFactory factory);
+
+        [DllImport("gdi32.dll")]
+        private static extern int GetObject(IntPtr handle, int size, out NativeBitmap bitmap);
 
         [DllImport("gdi32.dll")]
         private static extern bool DeleteObject(IntPtr handle);
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct NativeBitmap
+        {
+            public int Type;
+            public int Width;
+            public int Height;
+            public int WidthBytes;
+            public ushort Planes;
+            public ushort BitsPixel;
+            public IntPtr Bits;
+        }
 
         [StructLayout(LayoutKind.Sequential)]
         private struct NativeSize
@@ -70,7 +82,8 @@ namespace AnalyzeUI.Preview.Helpers
         [ComImport, Guid("bcc18b79-ba16-442f-80c4-8a59c30c463b"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
         private interface IShellItemImageFactory
         {
-            void GetImage(NativeSize size, IconOptions flags, out IntPtr bitmap);
+            [PreserveSig]
+            int GetImage(NativeSize size, IconOptions flags, out IntPtr bitmap);
         }
     }
 }
