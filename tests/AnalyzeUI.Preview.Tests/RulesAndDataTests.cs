@@ -4,6 +4,7 @@ using AnalyzeUI.FileTypeChecker;
 using AnalyzeUI.Preview.Binder;
 using AnalyzeUI.Preview.Helpers;
 using AnalyzeUI.Preview.Previews;
+using AnalyzeUI.Preview.Views;
 using Microsoft.Data.Sqlite;
 using Xunit;
 
@@ -33,6 +34,19 @@ namespace AnalyzeUI.Preview.Tests
 
             foreach (var (file, category, model) in cases)
                 Assert.Equal(model, _Rules.Match(new PreviewData(Path.GetTempPath(), Path.Combine(Path.GetTempPath(), file), category)));
+        }
+
+        [Fact]
+        public void FolderHoldingOnlyFilesCanBeExpanded()
+        {
+            string folder = Directory.CreateTempSubdirectory().FullName;
+            string empty = Directory.CreateDirectory(Path.Combine(folder, "empty")).FullName;
+            string files = Directory.CreateDirectory(Path.Combine(folder, "files")).FullName;
+            File.WriteAllText(Path.Combine(files, "a.txt"), "a");
+
+            Assert.Empty(new DebugTreeView_Model.FileNode(empty, true).Items);
+            Assert.Equal("-", Assert.Single(new DebugTreeView_Model.FileNode(files, true).Items).NodeName);
+            Assert.Empty(new DebugTreeView_Model.FileNode(Path.Combine(files, "a.txt"), false).Items);
         }
 
         [Fact]
