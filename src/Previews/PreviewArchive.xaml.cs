@@ -42,7 +42,7 @@ namespace AnalyzeUI.Preview.Previews
                 {
                     var view = (PreviewArchive)this.View;
 
-                    return view.ArchivePreviewer.FilePath = this.filePath;
+                    view.ArchivePreviewer.FilePath = this.filePath;
                 }, DispatcherPriority.Background).ConfigureAwait(false);
         }
     }

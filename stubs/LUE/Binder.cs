@@ -62,9 +62,6 @@ namespace LUE.Binder
 
         public Task InvokeAsync(Action action, DispatcherPriority priority) => MyApp.InvokeAsync(action, priority);
 
-        public Task<T> InvokeAsync<T>(Func<T> func, DispatcherPriority priority)
-            => Application.Current.Dispatcher.InvokeAsync(func, priority).Task;
-
         protected Command GetCommand(Action execute, [CallerMemberName] string name = null)
             => GetValue(() => new Command(execute), name);
 
