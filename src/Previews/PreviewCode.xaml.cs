@@ -86,8 +86,7 @@ namespace AnalyzeUI.Preview.Previews
             else
             {
                 DetectionResult? result = CharsetDetector.DetectFromFile(newData.FilePath);
-                var intentifyEncoding = result?.Detected?.Encoding;
-                Encoding? encoding = intentifyEncoding ?? Encoding.Default;
+                Encoding encoding = result?.Detected?.Encoding ?? Encoding.Default;
 
                 Ext = newData.Extension;
                 Code = File.ReadAllText(newData.FilePath, encoding);
