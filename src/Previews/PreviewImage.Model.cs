@@ -43,8 +43,7 @@ namespace AnalyzeUI.Preview.Previews
         public override async Task OnPreviewAsync(PreviewData newData)
         {
             this.filePath = newData.FilePath;
-            var exif = await this.fileOperateService.GetImageExifAsync(this.filePath).ConfigureAwait(false);
-            this.Exif = exif;
+            this.Exif = await this.fileOperateService.GetImageExifAsync(this.filePath).ConfigureAwait(false);
             await this.fileOperateService.ConvertImageAsync(newData.FilePath, newData.TargetPath).ConfigureAwait(false);
             this.Image = LoadBitmapImage(newData.TargetPath);
         }
@@ -80,7 +79,7 @@ namespace AnalyzeUI.Preview.Previews
                                          }
 
                                          var ext = "jpg";
-                                         if (LUE.IO.FileExtensions.FileExists(this.filePath))
+                                         if (FileExtensions.FileExists(this.filePath))
                                          {
                                              if (this.filePath.Contains("."))
                                              {
@@ -107,7 +106,7 @@ namespace AnalyzeUI.Preview.Previews
                                          }
                                          else
                                          {
-                                             LUE.IO.FileExtensions.CopyFile(this.filePath, sfd.Path);
+                                             FileExtensions.CopyFile(this.filePath, sfd.Path);
                                          }
 
                                          if (PathExtensions.Exists(sfd.Path))
