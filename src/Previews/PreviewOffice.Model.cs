@@ -24,9 +24,9 @@ namespace AnalyzeUI.Preview.Previews
             {
                 await this.InvokeAsync(() =>
                                        {
-                                           var previewFile = (PreviewOffice) this.View;
-                                           previewFile.Control.Path      = this.filePath;
-                                           previewFile.Control.Extension = this.extension ?? string.Empty;
+                                           var previewOffice = (PreviewOffice) this.View;
+                                           previewOffice.Control.Path      = this.filePath;
+                                           previewOffice.Control.Extension = this.extension ?? string.Empty;
                                        },
                                        DispatcherPriority.Background).ConfigureAwait(false);
             }
