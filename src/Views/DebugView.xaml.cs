@@ -23,7 +23,7 @@ namespace AnalyzeUI.Preview.Views
 
     public sealed class DebugView_Model : WindowModel
     {
-        public System.Action<string> OpenFileAction { get; }
+        public Action<string> OpenFileAction { get; }
         public override string Title { get; set; } = Lang.Get(LangKey.预览调试);
         public override double Width { get; set; } = 1280;
         public override double Height { get; set; } = 960;
