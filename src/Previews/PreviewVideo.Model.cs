@@ -38,15 +38,15 @@ namespace AnalyzeUI.Preview.Previews
 
             mediaPlayer.PositionChanged += (_, args) => { Instance.PositionValue = args.Position; };
 
-            mediaPlayer.Playing += (a, b) =>
+            mediaPlayer.Playing += (_, _) =>
                                    {
                                        Instance.IsPlaying = mediaPlayer.IsPlaying;
                                        Instance.IsStop    = false;
                                    };
 
-            mediaPlayer.Paused += (a, b) => { Instance.IsPlaying = mediaPlayer.IsPlaying; };
+            mediaPlayer.Paused += (_, _) => { Instance.IsPlaying = mediaPlayer.IsPlaying; };
 
-            mediaPlayer.Stopped += (a, b) =>
+            mediaPlayer.Stopped += (_, _) =>
                                    {
                                        Instance.IsPlaying    = mediaPlayer.IsPlaying;
                                        Instance.Position     = TimeSpan.Zero;
@@ -180,9 +180,9 @@ namespace AnalyzeUI.Preview.Previews
             this.videoView = video.VideoView;
             await this.InvokeAsync(() =>
                                    {
-                                       video.ProgressSlider.PositionChanged += (a, b) => { this.Model.SetPosition(video.ProgressSlider.Value); };
+                                       video.ProgressSlider.PositionChanged += (_, _) => { this.Model.SetPosition(video.ProgressSlider.Value); };
 
-                                       video.ToggleButton.Click += (a, b) =>
+                                       video.ToggleButton.Click += (_, _) =>
                                                                    {
                                                                        if (this.Model.IsPlaying)
                                                                        {
